@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour beyond MonoBehaviour.
+/// </summary>
+public class TestCarPanel : MonoBehaviour
+{
+}
