@@ -10,7 +10,7 @@ public class CheckOthers : MonoBehaviour {
 		{
 
 			// Assumes each waypoint sits two levels under an object carrying a ZoneManager.
-			if(wp.transform.parent.parent.GetComponent<ZoneManager>().ZoneType == ZoneManager.Zones.Decor)
+			if(wp.transform.parent.parent.GetComponent<ZoneManager>().ZoneType == ZoneManager.ZoneTypes.Decor)
 			{
 
 				// Only Decor-zone waypoints inside this collider's bounds hide the child named

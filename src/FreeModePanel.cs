@@ -215,7 +215,7 @@ public class FreeModePanel : MonoBehaviour
 
 			case "MapsSelect_10":
 
-				StartFreeMode(6);
+				StartFreeMode(10);
                 AdManager.instance.Initialize("FreeMode/PlayButton");
 
 				break;

@@ -327,7 +327,7 @@ public class InterfaceScript : MonoBehaviour {
 				break;
 
 			case "RateButton":
-				if(CloneController.CurrentState == CloneController.CloneState.Defected)
+				if(!CloneController.GetState())
 				{
 					switch(PlatformChecker.CurrentPlatform)
 					{

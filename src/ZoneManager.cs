@@ -12,7 +12,7 @@ public class ZoneManager : MonoBehaviour {
     public enum ZoneTypes
     {
         Zone,
-        Path
+        Path, Decor, RideModeSpecialZone
     }
     public enum ZoneShapes
     {

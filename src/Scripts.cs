@@ -1,0 +1,5 @@
+public static class Scripts
+{
+    public static AudioManager audioManager;
+    public static InterfaceScript InterfaceScript;
+}
