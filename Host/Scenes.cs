@@ -49,6 +49,10 @@ public static class Scenes
         GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(CameraManager));
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 10, -20);
+        Make("TouchCamera", null, typeof(Camera), typeof(TouchCamera)).GetComponent<Camera>().orthographic = true;
+        Make("Reflection Probe", null, typeof(ReflectionProbe), typeof(RealtimeReflection));
+        // A layer of its own: InterfaceScript's Awake hides every child of Interface before it wakes.
+        Text("Text", Make("Tooltip", null, UI, typeof(BoundTooltipItem)).transform);
 
         Transform ui = Make("Interface", null, UI, typeof(InterfaceScript)).transform;
 
@@ -67,7 +71,7 @@ public static class Scenes
 
         Transform freeMode = Panel("FreeModePanel", ui, typeof(FreeModePanel), typeof(CanvasRenderer));
         Buttons(freeMode, "FreeModeRightButton", "FreeModeLeftButton", "FreeModePanelBackButton");
-        Transform freeMaps = Make("MapsPanel", Make("MaskArea", Make("MaskPanel", freeMode, typeof(Image)).transform).transform).transform;
+        Transform freeMaps = Make("MapsPanel", Make("MaskArea", Make("MaskPanel", freeMode, typeof(Image)).transform).transform, typeof(ContentSetSize)).transform;
         Wire<FreeModePanel>(freeMode).FreeModeMaps = Maps(freeMaps, "FreeModeTrack", "MapsSelect_", 12);
 
         Transform missions = Panel("MissionsModePanel", ui, typeof(MissionsModePanel));
@@ -92,7 +96,7 @@ public static class Scenes
         Wire<MarketPanel>(market);
 
         // SettingsPanel.OnButton switches on the names EffectsOn and EffectsOff.
-        Transform settings = Panel("SettingsPanel", ui, typeof(SettingsPanel));
+        Transform settings = Panel("SettingsPanel", ui, typeof(SettingsPanel), typeof(Accordion));
         Transform music = Buttons(Make("MusicSettings", settings).transform, "GameSoundButtonOff", "GameSoundButtonOn", "EffectsOff", "EffectsOn").parent;
         Buttons(Make("GraphicsPanel", settings).transform, "GraphicsOff", "GraphicsOn");
         Buttons(Make("SteeringPanel", settings).transform, "TouchControlOff", "TouchControlOn", "GyroscopeOff", "GyroscopeOn");
@@ -133,8 +137,9 @@ public static class Scenes
 
         Transform customization = Panel("CustomizationPanel", ui, typeof(CustomizationPanel));
         Buttons(customization, "CustomizationPanelBackButton");
+        Transform carList = Make("CarList", customization, typeof(ContentSetSizeVertical)).transform;
         foreach (GameObject car in cars)
-            Buttons(customization, car.name);
+            Buttons(carList, car.name);
 
         Panel("DialogPanel", ui);
 
@@ -155,6 +160,12 @@ public static class Scenes
 
         Panel("TestCarPanel", ui, typeof(TestCarPanel));
 
+        Transform test = Panel("TestPanel", ui, typeof(TestPanel));
+        Make("InAppBillingPanel", test, typeof(TestInAppScript));
+        Make("SocialMediaPanel", test, typeof(TestSocialMediaScript));
+        Make("LeaderboardPanel", test, typeof(TestLeaderboardScript));
+        Wire<TestPanel>(test);
+
         InterfaceScript interfaceScript = ui.GetComponent<InterfaceScript>();
         interfaceScript.eventSystem = eventSystem.GetComponent<EventSystem>();
         interfaceScript.BGPanel = ui.Find("BgPanel").gameObject;
@@ -167,6 +178,8 @@ public static class Scenes
     /// <summary>
     /// Builds/FreeMode/Tracks/Track_1..12 and Builds/MissionMode/Tracks/Track_1..3, all hidden.
     /// Mission n holds 2 + n zones, shapes and types taking turns, 100 units apart along z.
+    /// Free ride 1 holds a Decor zone with a decor object on its waypoint and one off it, and a
+    /// special zone that pulses while the car is in it.
     /// </summary>
     static void Builds()
     {
@@ -174,6 +187,16 @@ public static class Scenes
         Transform free = Make("Tracks", Make("FreeMode", builds).transform).transform;
         for (int n = 1; n <= 12; n++)
             Track(free, n);
+        // The zone comes first: CheckOthers looks for the waypoints that the zone's Awake tags.
+        Transform ride = free.Find("Track_1");
+        Zone("DecorZone", ride, ZoneManager.ZoneTypes.Decor, 2).transform.localPosition = new Vector3(20, 0, 50);
+        for (int i = 1; i <= 2; i++)
+        {
+            GameObject decor = Make("Decor_" + i, ride, typeof(BoxCollider), typeof(CheckOthers));
+            decor.transform.localPosition = new Vector3(i == 1 ? 20 : -20, 0, 50);
+            Make("Object", decor.transform, typeof(MeshRenderer));
+        }
+        Zone("SpecialZone", ride, ZoneManager.ZoneTypes.RideModeSpecialZone, 3, typeof(GOScaler)).transform.localPosition = new Vector3(0, 0, 100);
 
         Transform missions = Make("Tracks", Make("MissionMode", builds).transform).transform;
         ZoneManager.ZoneShapes[] shapes = { ZoneManager.ZoneShapes.Zone90, ZoneManager.ZoneShapes.Zone180, ZoneManager.ZoneShapes.ZoneS, ZoneManager.ZoneShapes.ZoneBoxes };
@@ -185,18 +208,29 @@ public static class Scenes
             mission.AllZones = new ZoneManager[2 + n];
             for (int i = 0; i < mission.AllZones.Length; i++)
             {
-                ZoneManager zone = Make("Zone_" + (i + 1), mission.transform, typeof(ZoneManager)).GetComponent<ZoneManager>();
+                ZoneManager zone = Zone("Zone_" + (i + 1), mission.transform, i % 2 == 0 ? ZoneManager.ZoneTypes.Zone : ZoneManager.ZoneTypes.Path, 3 + i % 2);
                 zone.transform.localPosition = new Vector3(0, 0, 100 * (i + 1));
                 zone.ZoneShape = shapes[(i + n - 1) % shapes.Length];
-                zone.ZoneType = i % 2 == 0 ? ZoneManager.ZoneTypes.Zone : ZoneManager.ZoneTypes.Path;
-                Make("Sign", zone.transform, typeof(SpriteRenderer));
-                Transform nodes = Make("Nodes", zone.transform).transform;
-                // 15 units apart: a waypoint's 5-unit trigger box never reaches the next one.
-                for (int w = 1; w <= 3 + i % 2; w++)
-                    Make("Waypoint " + w, nodes).transform.localPosition = new Vector3(0, 0, 15 * (w - 1));
+                // The race shows the zones one by one; VisibleControl, off while nothing is seen,
+                // follows the sign.
+                Make("Sign", zone.transform, typeof(SpriteRenderer), typeof(VisibleControl)).GetComponent<VisibleControl>().enabled = false;
                 mission.AllZones[i] = zone;
             }
         }
+    }
+
+    /// <summary>
+    /// A zone with Nodes/Waypoint 1..count, 15 units apart along z: a waypoint's 5-unit trigger
+    /// box never reaches the next one.
+    /// </summary>
+    static ZoneManager Zone(string name, Transform parent, ZoneManager.ZoneTypes type, int count, params Type[] components)
+    {
+        ZoneManager zone = Make(name, parent, components).AddComponent<ZoneManager>();
+        zone.ZoneType = type;
+        Transform nodes = Make("Nodes", zone.transform).transform;
+        for (int w = 1; w <= count; w++)
+            Make("Waypoint " + w, nodes).transform.localPosition = new Vector3(0, 0, 15 * (w - 1));
+        return zone;
     }
 
     static GameObject Track(Transform parent, int number, params Type[] components)

@@ -25,15 +25,7 @@ public abstract class XTweener : MonoBehaviour
     {
         time += Time.deltaTime;
         float t = duration > 0f ? time / duration : 1f;
-        if (playStyle == Style.Once)
-            t = Mathf.Min(t, 1f);
-        else
-        {
-            t %= 2f;
-            if (t > 1f)
-                t = 2f - t;
-        }
-        Apply(t);
+        Apply(playStyle == Style.Once ? Mathf.Min(t, 1f) : Mathf.PingPong(t, 1f));
     }
 
     protected abstract void Apply(float t);

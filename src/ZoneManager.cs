@@ -166,7 +166,7 @@ public class ZoneManager : MonoBehaviour {
                 {
                     TimeLeft -= Time.deltaTime;
 
-                    if (TotalList.Count == PassedList.Count)
+                    if (TotalList.Count == PassedList.Count && !isFailed)
                     {
                         isCompleted = true;
                     }

@@ -1,6 +1,7 @@
 // Stand-in for the in-app billing plug-in (UM_ / IOS classes): no store is reached. Init connects at
 // once; a purchase answers unpaid unless a test called PayNextPurchase(). Product prices come from
-// the static Prices table (empty unless someone fills it; "--" when an id is missing).
+// the static Prices table, the store console's catalogue of the market's six products with the USD
+// prices of src/Resources/Data.txt's CashPrice; an unknown id answers "--".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,7 +28,15 @@ public class UM_InAppPurchaseManager
     public static UM_InAppPurchaseManager instance = new UM_InAppPurchaseManager();
     public static event Action<UM_BillingConnectionResult> OnBillingConnectFinishedAction;
     public static event Action<UM_PurchaseResult> OnPurchaseFlowFinishedAction;
-    public static Dictionary<string, string> Prices = new Dictionary<string, string>();
+    public static Dictionary<string, string> Prices = new Dictionary<string, string>
+    {
+        { "coin_1", "$0.99" },
+        { "coin_2", "$4.99" },
+        { "coin_3", "$9.99" },
+        { "all_features", "$2.99" },
+        { "all_maps", "$1.99" },
+        { "all_cars", "$1.99" }
+    };
     static bool payNext;
 
     public bool IsInited { get; private set; }

@@ -63,6 +63,7 @@ namespace UnityEngine
             QuitRequested = loading = sceneLoaded = false;
             Time.time = Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
             AudioListener.volume = 1;
+            Application.platform = RuntimePlatform.LinuxPlayer;
             Input.gyro.enabled = false;
             QualitySettings.level = 5;
             PlayerPrefs.prefs = null;
