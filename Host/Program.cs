@@ -129,7 +129,7 @@ public static class Commands
             Print(root, root.name);
         foreach (AudioSource source in Engine.Roots.SelectMany(r => r.GetComponentsInChildren<AudioSource>()))
         {
-            if (source.isPlaying && !source.mute)
+            if (source.isPlaying && !source.mute && AudioListener.volume > 0f)
                 Console.WriteLine("playing: " + (source.clip != null ? source.clip.name : "?") + " volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture) + (source.loop ? " loop" : ""));
         }
     }
