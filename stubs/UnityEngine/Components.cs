@@ -63,9 +63,8 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
-        float alpha = 1;
+        public float alpha = 1;
         public void SetAlpha(float value) { alpha = value; }
-        public float GetAlpha() { return alpha; }
     }
 }
 

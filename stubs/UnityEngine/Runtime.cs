@@ -46,11 +46,10 @@ namespace UnityEngine
     {
         internal static int level = 5;
         public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
-        public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = index; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
@@ -155,9 +154,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop, mute, isPlaying;
-        public AudioClip lastOneShot;
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip shot) { lastOneShot = shot; }
+        public void PlayOneShot(AudioClip shot) { }
     }
 }
