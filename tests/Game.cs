@@ -15,7 +15,7 @@ static class Game
 {
     public static void Start(string scene = "StartUpScreen", bool keepPrefs = false)
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "carstunt-tests-playerprefs.txt");
+        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt");
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
         if (!keepPrefs)
             File.Delete(prefs);
