@@ -24,7 +24,7 @@ public class WinPanel : MonoBehaviour
     [SerializeField] public float BonusPoint;
     [SerializeField] public float BonusEarnCoin;
     [SerializeField] public float TotalCoin;
-    private const string PanelName = "GameInPanel";
+    private const string PanelName = "WinPanel";
 	private float waitTime = 0.01f;
 	
     private void OnEnable()

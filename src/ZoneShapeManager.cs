@@ -28,7 +28,7 @@ public class ZoneShapeManager : MonoBehaviour
 
             foreach (ZoneManager child in AllZones)
             {
-                // A zone with shape None adds no icon.
+                // A zone with shape None keeps the sample's own sprite.
                 switch (child.ZoneShape.ToString())
                 {
                     case "Zone90":
@@ -76,6 +76,11 @@ public class ZoneShapeManager : MonoBehaviour
 						zBoxes.transform.parent = transform;
                         break;
                     default:
+                        GameObject zNone = Instantiate(SampleZone);
+                        zNone.name = "None";
+                        zNone.GetComponentInChildren<Image>().color = child.NormalColor;
+                        zNone.transform.FindChild("Image").localScale = new Vector3(0.7f, 0.7f, 0.7f);
+                        zNone.transform.parent = transform;
                         break;
                 }
             }

@@ -105,6 +105,8 @@ public class MissionTests
     {
         // Mission 1 has two Zone zones: it cannot fail by count (WrongCount is at least 3).
         OpenList(0, "MissionModeTrack1", "MissionModeTrack3");
+        // Zone 2 has no shape: it keeps an icon, so each icon follows its own zone.
+        Game.Find(Track(1) + "/Zone_2").GetComponent<ZoneManager>().ZoneShape = ZoneManager.ZoneShapes.None;
         Game.Click("MissionSelect_1");
         Drive(1, 1, 1, 3);
         Drive(1, 2, 1, 2, 3, 4);
