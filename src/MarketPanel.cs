@@ -8,7 +8,6 @@ using UnityEngine.UI;
 
      public class MarketPanel : BaseIOSFeaturePreview {
           private const string PanelName = "MarketPanel";
-          private static Dictionary <string,int> abq;
      public GameObject VideoCoinButton;
           public GameObject MarketPanelBackButton;
           public GameObject RestoreButton;

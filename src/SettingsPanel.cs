@@ -81,8 +81,6 @@ public class SettingsPanel : MonoBehaviour
         }
     }
 
-    private static Dictionary<string, int> acc;
-
     IEnumerator PanelSequence()
     {
         InterfaceScript.Log("[SettingsPanel] Sırayla ögeler ekleniyor.");
