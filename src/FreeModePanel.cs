@@ -294,9 +294,7 @@ public class FreeModePanel : MonoBehaviour
 	{
 
 		// Only the first two parts of the split are read: the "Buy" prefix and the map name.
-		string[] strAtr = new string[2];
-
-		strAtr = val.Split('_');
+		string[] strAtr = val.Split('_');
 
 
 

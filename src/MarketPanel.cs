@@ -61,7 +61,7 @@ using UnityEngine.UI;
           }
 
           public void OnButton(string aButtonName){
-                    InterfaceScript.Log (string.Concat ("[MarketPanel] OnButton ile tetiklenen düğme: ", aButtonName));// İsmi Store'daki ismiyle aynı olmalı
+                    InterfaceScript.Log ("[MarketPanel] OnButton ile tetiklenen düğme: " + aButtonName);// İsmi Store'daki ismiyle aynı olmalı
                     UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction +=OnPurchaseFlowFinishedAction;    
                     switch (aButtonName) {
                     case "MarketItem1":

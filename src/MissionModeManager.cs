@@ -136,7 +136,7 @@ public class MissionModeManager : MonoBehaviour
 
     void SetupCar()
     {
-    PlayerCar = (GameObject)Instantiate(CarManager.CurrentCarModel);
+    PlayerCar = Instantiate(CarManager.CurrentCarModel);
 
 
     PlayerCar.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;

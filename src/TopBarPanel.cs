@@ -66,7 +66,7 @@ public class TopBarPanel : MonoBehaviour
 		// throws every frame.
 		if (CoinsBgButton.transform.Find("TotalCoin"))
 		{
-			CoinsBgButton.transform.Find("TotalCoin").GetComponent<Text>().text = GenericFunctionsScript.AddSeparatorInInt(GameData.cash, ".");;
+			CoinsBgButton.transform.Find("TotalCoin").GetComponent<Text>().text = GenericFunctionsScript.AddSeparatorInInt(GameData.cash, ".");
 		}
 	}
 }

@@ -34,7 +34,7 @@ public class TouchCamera : MonoBehaviour {
 				
 				// orthographicSize is half the view height, so size/pixelHeight*2 converts pixels
 				// to world units: 100 px at size 5 on a 1000 px screen moves 1 unit.
-				transform.position += transform.TransformDirection((Vector3)((oldTouchPositions[0] - newTouchPosition) * GetComponent<Camera>().orthographicSize / (float)GetComponent<Camera>().pixelHeight) * 2);
+				transform.position += transform.TransformDirection((Vector3)((oldTouchPositions[0] - newTouchPosition) * GetComponent<Camera>().orthographicSize / GetComponent<Camera>().pixelHeight) * 2);
 				
 				oldTouchPositions[0] = newTouchPosition;
 			}
@@ -63,14 +63,14 @@ public class TouchCamera : MonoBehaviour {
 				
 				// Shift by the old finger midpoint's offset from centre before zooming, and back
 				// by the new one after, so the point under the fingers stays put.
-				transform.position += transform.TransformDirection((Vector3)(((Vector2)oldTouchPositions[0] + (Vector2)oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
+				transform.position += transform.TransformDirection(((Vector2)oldTouchPositions[0] + (Vector2)oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y);
 				//for rotation
-				transform.localRotation *= Quaternion.Euler (new Vector3(0, 0, Mathf.Asin (Mathf.Clamp ((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1f, 1f)) / 0.0174532925f));
+				transform.localRotation *= Quaternion.Euler (new Vector3(0, 0, Mathf.Asin (Mathf.Clamp ((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1f, 1f)) / Mathf.Deg2Rad));
 				//orthographicSize is the vertical size of the camera view.
 				GetComponent<Camera>().orthographicSize *= oldTouchDistance / newTouchDistance;
 				
 				// This must follow the size change so that it uses the new size.
-				transform.position -= transform.TransformDirection((Vector3)((newTouchPositions[0] + newTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
+				transform.position -= transform.TransformDirection((newTouchPositions[0] + newTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y);
 				oldTouchPositions[0] = newTouchPositions[0];
 				oldTouchPositions[1] = newTouchPositions[1];
 				oldTouchVector = newTouchVector;

@@ -216,7 +216,7 @@ public class ZoneManager : MonoBehaviour {
         }
 
         // With no tracked waypoints this is 0/0, which gives NaN.
-        isProgressCompleted = (((float)PassedList.Count) / ((float)TotalList.Count)) * 100.0f;
+        isProgressCompleted = ((float)PassedList.Count / TotalList.Count) * 100.0f;
 
         if (isCompleted && GetComponentInChildren<SpriteRenderer>() && !isFailed)
         {
