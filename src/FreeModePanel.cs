@@ -294,26 +294,26 @@ public class FreeModePanel : MonoBehaviour
 	{
 
 		// Only the first two parts of the split are read: the "Buy" prefix and the map name.
-		string[] strAtr = val.Split('_');
+		string[] nameParts = val.Split('_');
 
 
 
 		// Does nothing for names without the "Buy" prefix or for tracks that are already owned.
-		if (strAtr[0] == "Buy" && (!StoreItemManager.IsBought(strAtr[1])))
+		if (nameParts[0] == "Buy" && (!StoreItemManager.IsBought(nameParts[1])))
 		{
 
 
 
-			if (StoreItemManager.CanAfford("FreeModeTracks", strAtr[1]))
+			if (StoreItemManager.CanAfford("FreeModeTracks", nameParts[1]))
 			{
 
 				// The dialog keeps the track name so the confirmed purchase knows which item to
 				// buy.
-				InterfaceScript.instance.BlurBgPanel.GetComponent<BlurBgPanel>().ItemFeature = strAtr[1];
+				InterfaceScript.instance.BlurBgPanel.GetComponent<BlurBgPanel>().ItemFeature = nameParts[1];
 
 				InterfaceScript.instance.BlurBgPanel.transform.Find ("AlertPanel").Find ("InformationText").GetComponent<Text> ().text = XLocalization.Get ("AreYouSureYouWantToBuyThisItemText");
 
-				InterfaceScript.instance.BlurBgPanel.transform.Find ("AlertPanel").Find ("Price").GetComponent<Text> ().text = "( " + XLocalization.Get ("PriceText") + ": " + StoreItemManager.PriceAsString ("FreeModeTracks", strAtr [1]) + " )";
+				InterfaceScript.instance.BlurBgPanel.transform.Find ("AlertPanel").Find ("Price").GetComponent<Text> ().text = "( " + XLocalization.Get ("PriceText") + ": " + StoreItemManager.PriceAsString ("FreeModeTracks", nameParts [1]) + " )";
 
 				InterfaceScript.instance.BlurBgPanel.transform.Find ("AlertPanel").Find ("AlertButton").Find ("AlertText").GetComponent<Text> ().text = XLocalization.Get ("BuyText");
 
@@ -330,7 +330,7 @@ public class FreeModePanel : MonoBehaviour
 
 				InterfaceScript.instance.BlurBgPanel.transform.Find("AlertPanel").Find("AlertButton").Find ("AlertText").GetComponent<Text>().text = XLocalization.Get("WinCoinText");
 
-				InterfaceScript.instance.BlurBgPanel.transform.Find ("AlertPanel").Find ("Price").GetComponent<Text> ().text = "( " + XLocalization.Get ("PriceText") + ": " + StoreItemManager.PriceAsString ("FreeModeTracks", strAtr [1]) + " )";
+				InterfaceScript.instance.BlurBgPanel.transform.Find ("AlertPanel").Find ("Price").GetComponent<Text> ().text = "( " + XLocalization.Get ("PriceText") + ": " + StoreItemManager.PriceAsString ("FreeModeTracks", nameParts [1]) + " )";
 
 				// Same dialog, but the button is renamed so that pressing it leads to getting
 				// coins rather than buying.
