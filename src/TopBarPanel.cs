@@ -12,7 +12,7 @@ public class TopBarPanel : MonoBehaviour
 
     private void OnEnable()
     {
-        InterfaceScript.Log("[TopBarPanel] StorePanel açıldı.");
+        InterfaceScript.Log("[TopBarPanel] TopBarPanel açıldı.");
         // Every child is hidden first, so a child not re-enabled below stays hidden after each
         // enable.
         foreach (Transform child in transform)

@@ -29,7 +29,7 @@ public class WinPanel : MonoBehaviour
 	
     private void OnEnable()
     {
-        InterfaceScript.Log("[GameInPanel] Açıldı.");
+        InterfaceScript.Log("[WinPanel] Açıldı.");
         GoogleAnalytics.Client.SendScreenHit(PanelName);
 
 		// Every child is hidden first, so each enable replays the reveal sequence below from an
@@ -43,7 +43,7 @@ public class WinPanel : MonoBehaviour
 
     public void OnButton(string aButtonName)
     {
-        InterfaceScript.Log("[GameInPanel] OnButton ile tetiklenen düğme: " + aButtonName);
+        InterfaceScript.Log("[WinPanel] OnButton ile tetiklenen düğme: " + aButtonName);
         switch (aButtonName)
         {
             case "asd":
@@ -54,7 +54,7 @@ public class WinPanel : MonoBehaviour
     private IEnumerator PanelSequence()
     {
 	
-        InterfaceScript.Log("[GameInPanel] Sırayla ögeler ekleniyor.");
+        InterfaceScript.Log("[WinPanel] Sırayla ögeler ekleniyor.");
         // The coin label shows TotalCoin times the ad multiplier, e.g. 12.5 × 2 shows "25.00";
         // format ".00" drops the leading zero, so 0.5 shows ".50".
         NewCoinText.GetComponent<Text>().text = (TotalCoin * AdManager.instance.multiPoint).ToString(".00");
